@@ -44,7 +44,6 @@ public class Music : MonoBehaviour {
         {
             usedTracks.Clear();
             curMusic = music[Random.Range(0, music.Count)];
-            usedTracks.Add(curMusic);
             return curMusic;
         }
         List<AudioClip> availableTracks = new List<AudioClip>();

@@ -63,10 +63,6 @@ public class NewsText : MonoBehaviour
 
 		for (int i = 0; i < words.Count; i++)
 		{
-			// Position is stored before the wrap test, so a word that wraps keeps its end-of-line
-			// x.
-			wordPos.Add(new Vector2(xPos, lineNum));
-
 			int charNum = words[i].ToCharArray().Length;
 			xPos += charNum + 1; // plus 1 for the space
 
@@ -88,6 +84,9 @@ public class NewsText : MonoBehaviour
 				txtMesh.text += words[i] + " ";
 				lineCount += charNum;
 			}
+			// Position is stored after the wrap test, so a word that wraps starts its new line at
+			// column 0.
+			wordPos.Add(new Vector2(xPos - charNum - 1, lineNum));
 		}
 	}
 

@@ -67,6 +67,14 @@ public class JobTests
     }
 
     [Fact]
+    public void ArticleLayout_AWordThatWrapsIsClickableAtTheStartOfItsLine()
+    {
+        Begin(1);
+        NewsText article = Article(0);
+        AssertAt(article.transform.position + new Vector3(0, -1 / 4.9f), Word(article, "boosted").transform.position);
+    }
+
+    [Fact]
     public void WordChoice_ClicksToggleTheOptions_ThePickReplacesTheBlank()
     {
         Begin(1);
@@ -224,6 +232,21 @@ public class JobTests
         Assert.True(source.mute);
         Key(KeyCode.M);
         Assert.False(source.mute);
+    }
+
+    [Fact]
+    public void Music_PlaysEveryTrackBeforeRepeatingOne()
+    {
+        Begin(0);
+        AudioSource source = music.GetComponent<AudioSource>();
+        List<AudioClip> played = new List<AudioClip> { source.playing };
+        for (int i = 1; i < 30; i++)
+        {
+            Key(KeyCode.N);
+            played.Add(source.playing);
+        }
+        for (int group = 0; group < 10; group++)
+            Assert.Equal(3, played.Skip(3 * group).Take(3).Distinct().Count());
     }
 
     [Fact]
