@@ -39,6 +39,7 @@ public static class Example
         Play(1);
         Key(KeyCode.Escape);
         Deliver(newspapers[0], new Vector3(0, -2.8f));
+        // The other note goes before the last newspaper, whose delivery ends the scene.
         Deliver(note);
 
         NewsText second = newspapers[1].GetComponentInChildren<NewsText>();
