@@ -54,9 +54,9 @@ public class NewsText : MonoBehaviour
 
 	void FormatText()
 	{ // makes sure the lines arent too long
-		// Rebuilds from words each call; wordPos is appended again each time, so indices stay
-		// valid only because the first pass fills it first.
+		// Rebuilds from words each call, and wordPos with it.
 		txtMesh.text = string.Empty; // clear everything up (since this can be called mulitple times)
+		wordPos.Clear();
 		int lineCount = 0; // count characters in a line
 		int lineNum = 0;
 		int xPos = 0;
@@ -122,6 +122,9 @@ public class NewsText : MonoBehaviour
 	{
 		words[number] = word;
 		FormatText();
+		// The re-wrapped text can move the blanks still open, so their clickable words follow them.
+		foreach (WordOfInterest wof in GetComponentsInChildren<WordOfInterest>())
+			wof.transform.position = transform.position + new Vector3(wordPos[wof.number].x / 10, -wordPos[wof.number].y / 4.9f);
 	}
 
 	/// <summary>

@@ -9,7 +9,8 @@ public class WordOfInterest : MonoBehaviour {
     public GameObject associatedPrefab;
 
     private TextMesh txtMesh;
-    private int number;
+    [HideInInspector]
+    public int number;
     private List<GameObject> opts = new List<GameObject>();
     private bool isExpanded = false;
     // Use this for initialization

@@ -72,6 +72,9 @@ public class JobTests
         Begin(1);
         NewsText article = Article(0);
         AssertAt(article.transform.position + new Vector3(0, -1 / 4.9f), Word(article, "boosted").transform.position);
+        // A longer pick re-wraps the text: "liking" now starts the fourth line.
+        Choose(article, "boosted", "increased");
+        AssertAt(article.transform.position + new Vector3(0, -3 / 4.9f), Word(article, "liking").transform.position);
     }
 
     [Fact]
