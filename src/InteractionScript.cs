@@ -13,7 +13,7 @@ public class InteractionScript : MonoBehaviour
     void Start()
     {
         clickMask = LayerMask.GetMask("Movable");
-        cam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
+        cam = GameObject.FindGameObjectWithTag(Tags.mainCamera).GetComponent<Camera>();
     }
 
     void Update()

@@ -20,7 +20,7 @@ public class NewsText : MonoBehaviour
 
 	void Start()
 	{
-		gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
+		gameController = GameObject.FindGameObjectWithTag(Tags.gameController).GetComponent<GameController>();
 		txtMesh = GetComponent<TextMesh>();
 		text = txtMesh.text;
 

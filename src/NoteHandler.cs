@@ -17,7 +17,7 @@ public class NoteHandler : MonoBehaviour
 
     void Start()
     {
-        gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
+        gameController = GameObject.FindGameObjectWithTag(Tags.gameController).GetComponent<GameController>();
         sr = GetComponent<SpriteRenderer>();
     }
 

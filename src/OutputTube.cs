@@ -15,7 +15,7 @@ public class OutputTube : MonoBehaviour {
 	void Start()
     {
         boxCol = GetComponent<BoxCollider2D>();
-        cam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
+        cam = GameObject.FindGameObjectWithTag(Tags.mainCamera).GetComponent<Camera>();
 		txt = GetComponentInChildren<TextMesh>();
 		txt.text = string.Empty;
 		if(Application.loadedLevel == 1)
@@ -81,7 +81,7 @@ public class OutputTube : MonoBehaviour {
 		// Waits so the destroyed note is gone before the remaining newspapers are counted.
 		yield return new WaitForSeconds(0.1f);
 
-		if(GameObject.FindGameObjectsWithTag("Newspaper").Length == 0)
+		if(GameObject.FindGameObjectsWithTag(Tags.newsPaper).Length == 0)
 		{
 			Application.LoadLevel(Application.loadedLevel + 1);
 		}

@@ -10,7 +10,7 @@ public class ZoomCam : MonoBehaviour {
 	void Start () {
         // Starts hidden; GameController.OpenInReader activates it.
         gameObject.SetActive(false);
-        gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
+        gameController = GameObject.FindGameObjectWithTag(Tags.gameController).GetComponent<GameController>();
 	}
 	
 	// Update is called once per frame
