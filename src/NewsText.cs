@@ -106,7 +106,7 @@ public class NewsText : MonoBehaviour
 					words[i] += "_";
 				}
 
-				WordOfInterest _wof = Instantiate(wofPrefab, transform) as WordOfInterest; // make the prefab
+				WordOfInterest _wof = Instantiate(wofPrefab, transform); // make the prefab
 				_wof.Setup(wordOp, tempWord, i); // tells the prefab which options to have (based on gc)
 				_wof.transform.position = transform.position; // position 
 				// Columns map at 1/10 world unit and lines at 1/4.9; e.g. wordPos (12, 2) offsets

@@ -40,7 +40,7 @@ public class WordOfInterest : MonoBehaviour {
 
     void CreateWordOption(int num, string name)
     {
-        GameObject go = Instantiate(associatedPrefab, transform) as GameObject; // make a prefab
+        GameObject go = Instantiate(associatedPrefab, transform); // make a prefab
         // Options stack downward 0.25 units apart, starting at 1 so the first sits below the word.
         go.transform.position += new Vector3(0, -0.25f * num, 0); // set up a position
         go.GetComponent<TextMesh>().text = name; // give it a text name
