@@ -19,7 +19,6 @@ public class InteractionScript : MonoBehaviour
     void Update()
     {
         Vector2 mPos = cam.ScreenToWorldPoint(Input.mousePosition);
-		mPos = new Vector2(mPos.x, cam.ScreenToWorldPoint(Input.mousePosition).y);
         transform.position = mPos;
 
         if (Input.GetMouseButtonDown(0))

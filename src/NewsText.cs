@@ -96,7 +96,7 @@ public class NewsText : MonoBehaviour
 		for (int i = 0; i < words.Count; i++)
 		{
 			List<string> wordOp = gameController.CheckWord(words[i]); // checks to see if theres a word with that name in the gc
-			if (gameController.CheckWord(words[i]) != null)
+			if (wordOp != null)
 			{ // if there is
 				string tempWord = words[i]; // temp save the word
 				words[i] = string.Empty; // get rid of it for now

@@ -30,7 +30,6 @@ public class OutputTube : MonoBehaviour {
     void OnTriggerStay2D(Collider2D other)
     {
         Vector2 mPos = cam.ScreenToWorldPoint(Input.mousePosition);
-		mPos = new Vector2(mPos.x, cam.ScreenToWorldPoint(Input.mousePosition).y);
         // Layer 8 is assumed to be the draggable layer.
         if(boxCol.bounds.Contains(mPos) && other.gameObject.layer == 8)
         {
@@ -69,7 +68,6 @@ public class OutputTube : MonoBehaviour {
     void OnTriggerExit2D(Collider2D other)
     {
         Vector2 mPos = cam.ScreenToWorldPoint(Input.mousePosition);
-		mPos = new Vector2(mPos.x, cam.ScreenToWorldPoint(Input.mousePosition).y);
 		if (!boxCol.bounds.Contains(mPos) && other.gameObject.layer == 8)
         {
             other.transform.localScale = new Vector3(1, 1, 1);

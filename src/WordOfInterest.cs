@@ -18,7 +18,6 @@ public class WordOfInterest : MonoBehaviour {
 
         number = wordNum;
         txtMesh = GetComponent<TextMesh>();
-        txtMesh.text = string.Empty;
         txtMesh.text = word;
 
 
